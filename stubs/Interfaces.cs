@@ -1,0 +1,49 @@
+// Stand-in for the host's framework, which can't be had: only the members the plug-in uses.
+using System;
+
+namespace Torritix.Client.Framework.Interfaces
+{
+    /// <summary>
+    /// The agent that loads a plug-in.
+    /// </summary>
+    public interface IAgent
+    {
+        /// <summary>
+        /// Folder that holds the agent's data.
+        /// </summary>
+        string AgentDataDirectory { get; }
+
+        /// <summary>
+        /// Creates a logger with the given name for the given type.
+        /// </summary>
+        ILog CreateLogger(string name, Type type);
+    }
+
+    /// <summary>
+    /// A logger that the agent hands to a plug-in; each method logs a message at its level.
+    /// </summary>
+    public interface ILog
+    {
+        void Info(string message);
+
+        void Error(string message);
+
+        void Debug(string message);
+
+        void Trace(string message);
+    }
+
+    /// <summary>
+    /// A plug-in of the host's framework; the plug-in only names the type.
+    /// </summary>
+    public interface IFrameworkPlugin
+    {
+    }
+
+    /// <summary>
+    /// Notifies a framework plug-in of conditions; the plug-in only names the type.
+    /// </summary>
+    public interface IFrameworkPluginConditionNotification
+    {
+    }
+}
