@@ -51,17 +51,10 @@ namespace Torritix.Remediation.Agent.Plugin.Skills
         {
             PluginGuid = new System.Guid(Constants.Skills.Id),
             PluginName = PluginName,
-            PluginDescription = nameof(Description),
+            PluginDescription = Description,
             PluginVersion = PluginVersion
         };
         private const string PluginDataStoreName = "SKILLS";
-
-        private INestedContainer _nestedSkillsContainer;
-
-        /// <summary>
-        /// skills enumerable
-        /// </summary>
-        private IEnumerable<ISkill> skills;
 
         /// <summary>
         /// cancellationToken
@@ -143,13 +136,11 @@ namespace Torritix.Remediation.Agent.Plugin.Skills
                 };
 
                 IContainer skillsContainer = SkillsContainer.GetContainer();
-                // A new nested container is created on every call and stored in a shared field, so
-                // concurrent calls overwrite each other's reference.
-                _nestedSkillsContainer = skillsContainer.GetNestedContainer();
+                using INestedContainer nestedSkillsContainer = skillsContainer.GetNestedContainer();
                 // Injecting the settings into the nested container makes skills resolved from it
                 // receive this call's log and script folder.
-                _nestedSkillsContainer.Inject(skillSettings);
-                skills  = _nestedSkillsContainer.GetAllInstances<ISkill>();
+                nestedSkillsContainer.Inject(skillSettings);
+                IEnumerable<ISkill> skills  = nestedSkillsContainer.GetAllInstances<ISkill>();
 
                 // Checked after skill resolution, so a cancelled token still pays the container
                 // setup cost before stopping.
@@ -184,8 +175,8 @@ namespace Torritix.Remediation.Agent.Plugin.Skills
             catch (Exception ex)
             {
                 // Every non-cancellation failure, including a missing skill, is logged at debug
-                // level with the cancellation text and yields null.
-                _log.Debug("SkillsPlugin ExecuteSkillAsync: Canceled skill execution.");
+                // level and yields null.
+                _log.Debug("SkillsPlugin ExecuteSkillAsync: Skill execution failed.");
                 _log.Trace(ex.Message);
                 return null;
             }

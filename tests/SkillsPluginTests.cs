@@ -47,6 +47,7 @@ namespace Torritix.Remediation.Agent.Plugin.Skills.Tests
             _plugin.Stop();
 
             Assert.Equal(new Guid(Constants.Skills.Id), info.PluginGuid);
+            Assert.Equal("Plugin illustrating the use of the executing skills", info.PluginDescription);
             Assert.Contains("Skills plugin started", _log.ToString());
             Assert.Contains("Skills plugin Stopped", _log.ToString());
             Assert.DoesNotContain("Exception", _log.ToString());
@@ -69,6 +70,7 @@ namespace Torritix.Remediation.Agent.Plugin.Skills.Tests
         {
             Assert.Null(await RunAsync(skillName, scriptName));
             Assert.Contains(logged, _log.ToString());
+            Assert.Contains("Skill execution failed", _log.ToString());
         }
 
         [Fact]
