@@ -22,7 +22,7 @@ namespace Torritix.Remediation.Agent.Example
         {
             SkillsPlugin plugin = new(new ConsoleAgent(args[0]));
             plugin.Start();
-            Dictionary<string, object> input = args.Skip(2).Select(a => a.Split('=', 2)).ToDictionary(p => p[0], p => (object)p[^1]);
+            Dictionary<string, object> input = args.Skip(2).Select(a => a.Split('=', 2)).ToDictionary(p => p[0], p => (object)p[1]);
             Dictionary<string, object> output = await plugin.ExecuteSkillAsync(args[1], input, CancellationToken.None);
             if (output is null)
             {

@@ -53,12 +53,24 @@ namespace Torritix.Client.Framework.Common
     /// </summary>
     public class AgentPluginInfo
     {
+        /// <summary>
+        /// Id of the plug-in.
+        /// </summary>
         public Guid PluginGuid { get; set; }
 
+        /// <summary>
+        /// Name of the plug-in.
+        /// </summary>
         public string PluginName { get; set; }
 
+        /// <summary>
+        /// Description of the plug-in.
+        /// </summary>
         public string PluginDescription { get; set; }
 
+        /// <summary>
+        /// Version of the plug-in.
+        /// </summary>
         public string PluginVersion { get; set; }
     }
 }

@@ -20,16 +20,28 @@ namespace Torritix.Client.Framework.Interfaces
     }
 
     /// <summary>
-    /// A logger that the agent hands to a plug-in; each method logs a message at its level.
+    /// A logger that the agent hands to a plug-in.
     /// </summary>
     public interface ILog
     {
+        /// <summary>
+        /// Logs an informational message.
+        /// </summary>
         void Info(string message);
 
+        /// <summary>
+        /// Logs an error message.
+        /// </summary>
         void Error(string message);
 
+        /// <summary>
+        /// Logs a debug message.
+        /// </summary>
         void Debug(string message);
 
+        /// <summary>
+        /// Logs a trace message.
+        /// </summary>
         void Trace(string message);
     }
 
