@@ -57,9 +57,9 @@ namespace Torritix.Remediation.Agent.Plugin.Skills
         private const string PluginDataStoreName = "SKILLS";
 
         /// <summary>
-        /// cancellationToken
+        /// cancellationTokenSource
         /// </summary>
-        private CancellationTokenSource cancellationToken;
+        private CancellationTokenSource _cancellationTokenSource;
 
         /// <summary>
         /// skill input dictionary
@@ -82,7 +82,7 @@ namespace Torritix.Remediation.Agent.Plugin.Skills
             _log = agent.CreateLogger(PluginDataStoreName, _agent.GetType());
             // This source is separate from the token passed to ExecuteSkillAsync; cancelling it on
             // stop does not cancel running skills.
-            this.cancellationToken = new CancellationTokenSource();
+            this._cancellationTokenSource = new CancellationTokenSource();
         }
 
         private Object _PluginConditionLock = new object();
@@ -103,11 +103,11 @@ namespace Torritix.Remediation.Agent.Plugin.Skills
             try
             {
                 this._log.Info("SkillsPlugin: Stopping skills plugin...");
-                if (this.cancellationToken != null)
+                if (this._cancellationTokenSource != null)
                 {
                     // Cancel runs before Dispose, because Cancel throws on a disposed source.
-                    this.cancellationToken.Cancel();
-                    this.cancellationToken.Dispose();
+                    this._cancellationTokenSource.Cancel();
+                    this._cancellationTokenSource.Dispose();
                 }
             }
             catch(Exception ex)
