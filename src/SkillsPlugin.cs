@@ -15,7 +15,7 @@ namespace Torritix.Remediation.Agent.Plugin.Skills
     /// <summary>
     /// Represents a plugin developed using the Plugin SDK.
     /// </summary>
-    [Plugin(Constants.Skills.Id, "Skills Plugin", Version = "1.0", Description = "Plugin illustrating the use of the executing skills")]
+    [Plugin(Constants.Skills.Id, PluginName, Version = PluginVersion, Description = Description)]
     public sealed class SkillsPlugin : BaseAgentPlugin, ISkillExecution
     {
         /// <summary>
@@ -140,7 +140,7 @@ namespace Torritix.Remediation.Agent.Plugin.Skills
                 // Injecting the settings into the nested container makes skills resolved from it
                 // receive this call's log and script folder.
                 nestedSkillsContainer.Inject(skillSettings);
-                IEnumerable<ISkill> skills  = nestedSkillsContainer.GetAllInstances<ISkill>();
+                IEnumerable<ISkill> skills = nestedSkillsContainer.GetAllInstances<ISkill>();
 
                 // Checked after skill resolution, so a cancelled token still pays the container
                 // setup cost before stopping.
